@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AudioClipInfo  {
+	public string name;
+	public int sceneNumber;
+}
