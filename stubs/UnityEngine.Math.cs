@@ -248,7 +248,6 @@ namespace UnityEngine {
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
 		public static float Clamp01(float value) { return Clamp(value, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
 		public static float Repeat(float t, float length) {
 			float r = t - (float)Math.Floor(t / length) * length;
