@@ -100,7 +100,7 @@ public class JobTests : GameTest {
 		player.Wait(1.2f);
 		player.Drag("UserCandle" + wrong, "MenorahCandle1");
 		player.Wait(3.5f);
-		Assert.True(Lines().Any(l => l.StartsWith("Playing Voiceover/Scene04/English-Sephardi/10-wrong-")));
+		Assert.Contains(Lines(), l => l.StartsWith("Playing Voiceover/Scene04/English-Sephardi/10-wrong-"));
 		Assert.True(Said(4, "10-" + ColourId(wrong)) && Said(4, "11-" + right));
 		Assert.Equal(0, CoinHolderScript.currentTotal);
 		player.Drag("UserCandle" + k, "MenorahCandle1");
