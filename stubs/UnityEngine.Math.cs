@@ -19,10 +19,6 @@ namespace UnityEngine {
 		public static implicit operator Vector2(Vector3 v) {
 			return new Vector2(v.x, v.y);
 		}
-
-		public override string ToString() {
-			return string.Format("({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3 {
@@ -184,10 +180,6 @@ namespace UnityEngine {
 
 		public override bool Equals(object other) { return other is Color && this == (Color)other; }
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
-
-		public override string ToString() {
-			return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 
 	public struct Rect {
