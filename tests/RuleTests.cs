@@ -100,16 +100,15 @@ public class RuleTests : GameTest {
 		Assert.Equal(14, Book().GetPage());
 	}
 
-	[Theory]
-	[InlineData(150f, 4)]
-	public void ADraggedWheelChoosesTheNearestDay(float turn, int day) {
+	[Fact]
+	public void ADraggedWheelChoosesTheNearestDay() {
 		StartScene(2, 0);
 		player.Wait(2.1f);
 		Vector3 c = Player.ScreenPoint("Wheel");
-		float a = 60 * Mathf.Deg2Rad, b = (60 + turn) * Mathf.Deg2Rad;
+		float a = 60 * Mathf.Deg2Rad, b = 210 * Mathf.Deg2Rad;
 		player.Drag(c.x + 50 * Mathf.Cos(a), c.y + 50 * Mathf.Sin(a), c.x + 50 * Mathf.Cos(b), c.y + 50 * Mathf.Sin(b));
 		player.Wait(1.2f);
-		Assert.True(Logged("Analytics event: SpinnerChoose DRAG " + day + " -1") && Said(2, "6a-" + day));
+		Assert.True(Logged("Analytics event: SpinnerChoose DRAG 4 -1") && Said(2, "6a-4"));
 	}
 
 	[Fact]
