@@ -7,8 +7,8 @@ using UnityEngine;
 // released at screen points or at the screen points of named colliders.
 public class Player {
 
-	public const float Step = 1f / 30f;
-	public const int DragFrames = 10;
+	const float Step = 1f / 30f;
+	const int DragFrames = 10;
 
 	Vector3 mouse;
 
@@ -52,8 +52,8 @@ public class Player {
 		}
 	}
 
-	// Prints and returns the clickable objects now active, each with its screen point.
-	public string Look() {
+	// Prints the clickable objects now active, each with its screen point.
+	public void Look() {
 		StringBuilder text = new StringBuilder();
 		foreach (Collider c in ExampleScene.Clickables) {
 			if (c.gameObject.activeInHierarchy) {
@@ -63,7 +63,6 @@ public class Player {
 			}
 		}
 		Console.Write(text);
-		return text.ToString();
 	}
 
 	public static Vector3 ScreenPoint(string name) {
@@ -76,13 +75,13 @@ public class Player {
 	}
 
 	// The collider's centre seen through the camera its script uses.
-	public static Vector3 ScreenPoint(Collider c) {
+	static Vector3 ScreenPoint(Collider c) {
 		Vector3 centre = c.center;
 		return CameraOf(c.transform).WorldToScreenPoint(c.transform.TransformPoint(centre));
 	}
 
 	// The first Camera field set on the first behaviour of the object or, failing that, of its parents.
-	public static Camera CameraOf(Transform start) {
+	static Camera CameraOf(Transform start) {
 		for (Transform t = start; t != null; t = t.parent) {
 			MonoBehaviour script = t.GetComponent(typeof(MonoBehaviour)) as MonoBehaviour;
 			if (script == null) {
