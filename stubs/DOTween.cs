@@ -10,7 +10,6 @@ namespace DG.Tweening {
 	public delegate void TweenCallback();
 
 	public enum Ease {
-		Linear,
 		OutQuad,
 		OutExpo
 	}
@@ -43,40 +42,37 @@ namespace DG.Tweening {
 		}
 	}
 
-	public class Tweener : Tween {
-	}
-
 	public static class ShortcutExtensions {
 
-		public static Tweener DOMove(this Transform transform, Vector3 endValue, float duration) {
+		public static Tween DOMove(this Transform transform, Vector3 endValue, float duration) {
 			Vector3 start = transform.position;
 			return Start(transform, duration, e => transform.position = Lerp(start, endValue, e));
 		}
 
-		public static Tweener DOLocalMove(this Transform transform, Vector3 endValue, float duration) {
+		public static Tween DOLocalMove(this Transform transform, Vector3 endValue, float duration) {
 			Vector3 start = transform.localPosition;
 			return Start(transform, duration, e => transform.localPosition = Lerp(start, endValue, e));
 		}
 
-		public static Tweener DOScale(this Transform transform, Vector3 endValue, float duration) {
+		public static Tween DOScale(this Transform transform, Vector3 endValue, float duration) {
 			Vector3 start = transform.localScale;
 			return Start(transform, duration, e => transform.localScale = Lerp(start, endValue, e));
 		}
 
-		public static Tweener DORotate(this Transform transform, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
+		public static Tween DORotate(this Transform transform, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
 			Vector3 start = transform.eulerAngles;
 			Vector3 change = AngleChange(start, endValue, mode);
 			return Start(transform, duration, e => transform.eulerAngles = Turn(start, change, endValue, e));
 		}
 
-		public static Tweener DOLocalRotate(this Transform transform, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
+		public static Tween DOLocalRotate(this Transform transform, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
 			Vector3 start = transform.localEulerAngles;
 			Vector3 change = AngleChange(start, endValue, mode);
 			return Start(transform, duration, e => transform.localEulerAngles = Turn(start, change, endValue, e));
 		}
 
 		// Shakes the scale on every axis alike, dying away to the starting scale; randomness is not used.
-		public static Tweener DOShakeScale(this Transform transform, float duration, float strength, int vibrato, float randomness) {
+		public static Tween DOShakeScale(this Transform transform, float duration, float strength, int vibrato, float randomness) {
 			Vector3 start = transform.localScale;
 			return Start(transform, duration, e => {
 				float s = (float)(strength * (1 - e) * Math.Sin(e * vibrato * 2 * Math.PI));
@@ -89,7 +85,7 @@ namespace DG.Tweening {
 		}
 
 		// Tweens the alpha of material.color.
-		public static Tweener DOFade(this Material material, float endValue, float duration) {
+		public static Tween DOFade(this Material material, float endValue, float duration) {
 			float start = material.color.a;
 			return Start(material, duration, e => {
 				Color c = material.color;
@@ -98,8 +94,8 @@ namespace DG.Tweening {
 			});
 		}
 
-		static Tweener Start(UnityEngine.Object target, float duration, Action<float> apply) {
-			Tweener tween = new Tweener();
+		static Tween Start(UnityEngine.Object target, float duration, Action<float> apply) {
+			Tween tween = new Tween();
 			tween.target = target;
 			tween.duration = duration;
 			tween.apply = apply;
@@ -206,8 +202,6 @@ namespace DG.Tweening.Core.Easing {
 				return 1;
 			}
 			switch (ease) {
-				case Ease.Linear:
-					return t;
 				case Ease.OutExpo:
 					return (float)(1 - Math.Pow(2, -10 * t));
 				default:

@@ -64,10 +64,6 @@ namespace UnityEngine {
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-
-		public override string ToString() {
-			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Quaternion {
@@ -213,16 +209,9 @@ namespace UnityEngine {
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance) {
-			return origin + direction * distance;
-		}
 	}
 
-	public struct RaycastHit {
-		public Vector3 point;
-		public float distance;
-	}
+	public struct RaycastHit { }
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
@@ -248,15 +237,10 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static int _seed;
 		static System.Random generator = new System.Random();
 
 		public static int seed {
-			get { return _seed; }
-			set {
-				_seed = value;
-				generator = new System.Random(value);
-			}
+			set { generator = new System.Random(value); }
 		}
 
 		public static int Range(int min, int max) {

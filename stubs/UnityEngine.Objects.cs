@@ -41,16 +41,7 @@ namespace UnityEngine {
 			if (IsNull(obj)) {
 				return;
 			}
-			GameObject go = obj as GameObject;
-			if (go == null) {
-				Component c = (Component)obj;
-				if (c is MonoBehaviour) {
-					((MonoBehaviour)c).Sleep();
-				}
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-				return;
-			}
+			GameObject go = (GameObject)obj;
 			if (go.activeInHierarchy) {
 				GameObject.Deactivate(go);
 			}
@@ -60,59 +51,21 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = (GameObject)original;
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject clone = CloneTree(source, null, map);
-			clone.name = source.name + "(Clone)";
-			foreach (Object copy in map.Values) {
-				if (copy is Component && !(copy is Transform)) {
-					PointAtClones(copy, map);
+			GameObject clone = new GameObject(source.name + "(Clone)");
+			clone.activeSelfDirect = false;
+			clone.tag = source.tag;
+			clone.transform.localScale = source.transform.localScale;
+			foreach (Component c in source.components) {
+				if (!(c is Transform)) {
+					Component copy = (Component)c.MemberwiseClone();
+					copy.gameObject = clone;
+					clone.components.Add(copy);
 				}
 			}
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			clone.SetActive(source.activeSelf);
 			return clone;
-		}
-
-		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map) {
-			GameObject go = new GameObject(source.name);
-			go.activeSelfDirect = false;
-			go.tag = source.tag;
-			go.transform.SetParentDirect(parent);
-			go.transform.localPosition = source.transform.localPosition;
-			go.transform.localRotation = source.transform.localRotation;
-			go.transform.localScale = source.transform.localScale;
-			map[source] = go;
-			map[source.transform] = go.transform;
-			foreach (Component c in source.components) {
-				if (c is Transform) {
-					continue;
-				}
-				Component copy = (Component)c.MemberwiseClone();
-				copy.gameObject = go;
-				if (copy is MonoBehaviour) {
-					((MonoBehaviour)copy).ResetMessages();
-				}
-				go.components.Add(copy);
-				map[c] = copy;
-			}
-			foreach (Transform child in source.transform.children) {
-				GameObject childCopy = CloneTree(child.gameObject, go.transform, map);
-				childCopy.activeSelfDirect = child.gameObject.activeSelf;
-			}
-			return go;
-		}
-
-		static void PointAtClones(Object copy, Dictionary<Object, Object> map) {
-			for (Type t = copy.GetType(); t != typeof(Component); t = t.BaseType) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					Object value = f.GetValue(copy) as Object;
-					Object mapped;
-					if ((object)value != null && map.TryGetValue(value, out mapped)) {
-						f.SetValue(copy, mapped);
-					}
-				}
-			}
 		}
 	}
 
@@ -245,26 +198,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Behaviour : Component {
-		bool _enabled = true;
-
-		public bool enabled {
-			get { return _enabled; }
-			set {
-				_enabled = value;
-				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && (object)gameObject != null && gameObject.activeInHierarchy) {
-					if (value) {
-						mb.Wake();
-					} else {
-						mb.Sleep();
-					}
-				}
-			}
-		}
-	}
-
-	public class MonoBehaviour : Behaviour {
+	public class MonoBehaviour : Component {
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		bool awoken;
@@ -272,17 +206,12 @@ namespace UnityEngine {
 		internal bool started;
 		internal List<IEnumerator> coroutines = new List<IEnumerator>();
 
-		internal void ResetMessages() {
-			awoken = live = started = false;
-			coroutines = new List<IEnumerator>();
-		}
-
 		internal void Wake() {
 			if (!awoken) {
 				awoken = true;
 				Send("Awake");
 			}
-			if (enabled && !live && gameObject.activeInHierarchy) {
+			if (!live && gameObject.activeInHierarchy) {
 				live = true;
 				Send("OnEnable");
 			}
@@ -504,11 +433,6 @@ namespace UnityEngine {
 			invokes.Add(new Scheduled { owner = owner, due = Time.time + delay, call = call });
 		}
 
-		static bool IsLive(Component c) {
-			MonoBehaviour mb = c as MonoBehaviour;
-			return mb != null ? mb.live : c.gameObject.activeInHierarchy;
-		}
-
 		public static void RunFrame(float deltaTime, Vector3 mousePosition, bool mouseHeld) {
 			Input.Set(mousePosition, mouseHeld);
 			Time.deltaTime = deltaTime;
@@ -535,10 +459,7 @@ namespace UnityEngine {
 			List<Scheduled> due = invokes.FindAll(i => i.due <= Time.time);
 			due.Sort((a, b) => a.due.CompareTo(b.due));
 			foreach (Scheduled s in due) {
-				if (s.owner.destroyed) {
-					invokes.Remove(s);
-				} else if (invokes.Contains(s) && IsLive(s.owner)) {
-					invokes.Remove(s);
+				if (invokes.Remove(s) && !s.owner.destroyed && (s.owner is MonoBehaviour || s.owner.gameObject.activeInHierarchy)) {
 					s.call();
 				}
 			}

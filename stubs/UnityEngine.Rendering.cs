@@ -1,14 +1,14 @@
 // Stand-in for the Unity engine's scene components (UnityEngine): cameras and colliders with real
 // ray geometry, renderers, materials and textures that draw nothing, lights, an immediate-mode GUI
 // read from the mouse, audio played by the frame clock, Resources loading WAV headers, and an
-// Animator that keeps its state. AddEvent, a member Unity doesn't have, gives a state animation events.
+// Animator. AddEvent, a member Unity doesn't have, gives a state animation events.
 using System;
 using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
 
-	public class Camera : Behaviour {
+	public class Camera : Component {
 		public float fieldOfView = 60;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -53,8 +53,6 @@ namespace UnityEngine {
 			if (!gameObject.activeInHierarchy || !Hit(ray, out distance) || distance > maxDistance) {
 				return false;
 			}
-			hitInfo.distance = distance;
-			hitInfo.point = ray.GetPoint(distance);
 			return true;
 		}
 
@@ -137,24 +135,18 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		Color[] pixels;
-
 		public Texture2D(int width, int height) {
 			this.width = width;
 			this.height = height;
-			pixels = new Color[width * height];
 		}
 
-		public void SetPixel(int x, int y, Color color) {
-			pixels[y * width + x] = color;
-		}
+		public void SetPixel(int x, int y, Color color) { }
 
 		public void Apply() { }
 	}
 
 	public class Material : Object {
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
 		public Color color = Color.white;
 
@@ -166,7 +158,6 @@ namespace UnityEngine {
 			name = source.name;
 			color = source.color;
 			textures = new Dictionary<string, Texture>(source.textures);
-			offsets = new Dictionary<string, Vector2>(source.offsets);
 		}
 
 		public void SetTexture(string propertyName, Texture texture) {
@@ -183,16 +174,14 @@ namespace UnityEngine {
 			color = value;
 		}
 
-		public void SetTextureOffset(string propertyName, Vector2 offset) {
-			offsets[propertyName] = offset;
-		}
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
 
 		public bool SetPass(int pass) {
 			return true;
 		}
 	}
 
-	public class Light : Behaviour {
+	public class Light : Component {
 		public float intensity = 1;
 	}
 
@@ -256,7 +245,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class AudioSource : Behaviour {
+	public class AudioSource : Component {
 		bool playing;
 		float startTime;
 
@@ -286,7 +275,7 @@ namespace UnityEngine {
 			}
 			byte[] data = File.ReadAllBytes(file);
 			int channels = 1, rate = 44100, bits = 16, samples = 0;
-			for (int i = 12; i + 8 <= data.Length; i += 8 + BitConverter.ToInt32(data, i + 4)) {
+			for (int i = 12; i + 8 <= data.Length; i += 8 + (BitConverter.ToInt32(data, i + 4) + 1 & ~1)) {
 				string chunk = System.Text.Encoding.ASCII.GetString(data, i, 4);
 				if (chunk == "fmt ") {
 					channels = BitConverter.ToInt16(data, i + 10);
@@ -303,11 +292,8 @@ namespace UnityEngine {
 		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
-	public class Animator : Behaviour {
+	public class Animator : Component {
 		Dictionary<string, List<KeyValuePair<float, string>>> events = new Dictionary<string, List<KeyValuePair<float, string>>>();
-		Dictionary<string, int> integers = new Dictionary<string, int>();
-		HashSet<string> triggers = new HashSet<string>();
-		string state;
 
 		public void AddEvent(string stateName, float seconds, string methodName) {
 			if (!events.ContainsKey(stateName)) {
@@ -317,7 +303,6 @@ namespace UnityEngine {
 		}
 
 		public void Play(string stateName) {
-			state = stateName;
 			EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 			if (!events.ContainsKey(stateName)) {
 				return;
@@ -334,12 +319,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public void SetInteger(string name, int value) {
-			integers[name] = value;
-		}
+		public void SetInteger(string name, int value) { }
 
-		public void SetTrigger(string name) {
-			triggers.Add(name);
-		}
+		public void SetTrigger(string name) { }
 	}
 }

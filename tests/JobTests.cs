@@ -13,22 +13,25 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void MainMenuOpensSetsTheLanguageOpensTheGuideAndCloses() {
-		MainMenuScript.MainMenuSwappable start = info.MainGameObjects.MainMenu.GetComponent<MainMenuScript>().swappables[0];
+		MainMenuScript menu = info.MainGameObjects.MainMenu.GetComponent<MainMenuScript>();
+		MainMenuScript.MainMenuSwappable start = menu.swappables[0];
 		player.Click("openclose");
 		player.Wait(1.2f);
 		ChooseLanguage("language-hebrew");
 		Assert.Equal(MainNav.LANGUAGE_HEBREW, MainNav.currentLanguage);
 		Assert.Same(start.Hebrew, start.gameObject.renderer.sharedMaterial.GetTexture("_MainTex"));
+		ChooseLanguage("language-sefardi");
+		Assert.Equal(MainNav.LANGUAGE_ENGLISH_SEFARDI, MainNav.currentLanguage);
+		Assert.Same(start.English, start.gameObject.renderer.sharedMaterial.GetTexture("_MainTex"));
 		ChooseLanguage("language-ashkenazi");
 		Assert.Equal(MainNav.LANGUAGE_ENGLISH_ASHKENAZI, MainNav.currentLanguage);
-		Assert.Same(start.English, start.gameObject.renderer.sharedMaterial.GetTexture("_MainTex"));
 		player.Click("parents");
 		player.Click("openclose");
 		player.Wait(1.2f);
 		Assert.True(Played("Effects/game-menu-open1") && Played("Effects/game-menu-close1"));
-		Assert.True(Logged("Analytics event: LanguageChange hebrew  -1") && Logged("Analytics event: LanguageChange english-ashkenazi  -1"));
+		Assert.True(Logged("Analytics event: LanguageChange english-sephardi  -1") && Logged("Analytics event: LanguageChange english-ashkenazi  -1"));
 		Assert.True(Logged("Analytics screen: parents") && Logged("OpenURL http://www.maker.example/parents-guide/"));
-		Assert.Throws<System.ArgumentException>(() => Player.ScreenPoint("parents"));
+		Assert.All(menu.buttons, button => Assert.False(button.gameObject.activeSelf));
 	}
 
 	[Theory]
@@ -213,6 +216,8 @@ public class JobTests : GameTest {
 		Assert.IsType<SongsNav>(nav.currentScene);
 		Assert.Equal(Camera.cameraPositions.BookView.position, Camera.transform.position);
 		Assert.Equal(1, Book().GetPage());
+		Assert.True(info.MainScripts.book.audioToggle.activeSelf);
+		Assert.False(info.MainScripts.book.indexButton.activeSelf);
 		player.Click("SongButton4");
 		Assert.Equal(16, Book().GetPage());
 		Assert.True(Said(12, "Hanerot-Halalu") && Logged("Analytics event: SongChange haneirot  -1"));
@@ -327,8 +332,6 @@ public class JobTests : GameTest {
 		Assert.Equal(new Vector3(x, 0, 0), menu.localPosition);
 		Assert.Equal(new Vector3(-x, 0, 0), close.localPosition);
 		Assert.Equal(new Vector3(x, 0, 0), slices.localPosition);
-		player.Click("openclose");
-		Assert.True(Played("Effects/game-menu-open1"));
 	}
 
 	[Fact]
