@@ -9,7 +9,7 @@ using System.IO;
 namespace UnityEngine {
 
 	public class Camera : Component {
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -50,10 +50,7 @@ namespace UnityEngine {
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
 			float distance;
-			if (!gameObject.activeInHierarchy || !Hit(ray, out distance) || distance > maxDistance) {
-				return false;
-			}
-			return true;
+			return gameObject.activeInHierarchy && Hit(ray, out distance) && distance <= maxDistance;
 		}
 
 		internal abstract bool Hit(Ray ray, out float distance);
