@@ -45,6 +45,16 @@ public class AudioManager : MonoBehaviour {
 	  StartButtonScript.OnAudioEvent += playEffect;	  	
 	}
 	
+	void OnDestroy()
+	{
+	  MainMenuScript.OnAudioEvent -= playEffect;
+	  Scene2Nav.OnAudioEvent -= playEffect;
+	  Scene3Nav.OnAudioEvent -= playEffect;
+	  Scene4Nav.OnAudioEvent -= playEffect;
+	  CoinHolderScript.OnAudioEvent -= playEffect;
+	  StartButtonScript.OnAudioEvent -= playEffect;
+	}
+	
 	private void playEffect(string clipName)
 	{     	
 		PlaySequence(new string[]{clipName}, 13, AudioManager.CHANNEL_FX);

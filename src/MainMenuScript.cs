@@ -142,6 +142,7 @@ public class MainMenuScript : MonoBehaviour
 		set {
 			_isOpened = value;
 			if (!_isOpened) {
+				_languageIsOpened = false;
 				toggleLanguageButtons(false, true);
 				toggleButtons(false, false);
 			}

@@ -91,7 +91,6 @@ public class MainNav : MonoBehaviour {
 	}
 	
 	void doSongs() {
-		AnalyticsHelper.SendScreen("songbook");
 		FadeEffect.doFade(midFadeForSongs, null, 1f, 1f, FadeEffect.COLORTYPE_WHITE);
 	}
 	
@@ -266,11 +265,11 @@ public class NavInfo {
 	}
 	
 	public int getSystemDayOfChanukah() {
-		if((hebrewDateInfo.month == 3 && hebrewDateInfo.day >= 25) || (hebrewDateInfo.month == 4 && hebrewDateInfo.day <= 2)) {
+		if((hebrewDateInfo.month == 3 && hebrewDateInfo.day >= 25) || (hebrewDateInfo.month == 4 && hebrewDateInfo.day <= 32 - hebrewDateInfo.daysInKislev)) {
 			if(hebrewDateInfo.month == 3) {
 				return hebrewDateInfo.day - 24;
 			} else {
-				return ((6)+hebrewDateInfo.day);
+				return ((hebrewDateInfo.daysInKislev - 24)+hebrewDateInfo.day);
 			}
 		}
 		return 0;

@@ -125,8 +125,8 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 	                    }
 	                    else if (Input.GetMouseButtonUp(0))
 	                    {
-							touchFinished();
 							touchable = false;
+							touchFinished();
 		                    isRotating = false;
 
 	                    }
@@ -195,6 +195,7 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 	    {
 	    	rot = rots[i];
 	    	distance = Math.Abs(rot - currentYRotation);
+	    	distance = Math.Min(distance, 360 - distance);
 	        if(closestDistance > distance){
 	    	    closestDistance = distance;
 	    	    closest = i;
@@ -219,6 +220,8 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 		if(tappedOnSlice){
 			AnalyticsHelper.SendSpinnerChoose("TAP", spinnerLocation);
 		    gotoLocation(spinnerLocation, true, 0, 1);
+		}else{
+			MakeTouchable();
 		}
 	  }
 	}

@@ -24,12 +24,11 @@ public class gui : MonoBehaviour {
 		if (GUI.Button(new Rect(10,10,150,100), name)) {
 			// This code is executed when the Button is clicked
 			if(name == "DAY"){
-				// Each click assigns a fresh copy of the chosen material as the skybox.
-				RenderSettings.skybox = new Material(mat); // change skybox
+				RenderSettings.skybox = mat; // change skybox
 				name = "NIGHT";
 				GameObject.Find("sun").light.intensity = 0.1f;
 				} else{
-				RenderSettings.skybox = new Material(mat1);
+				RenderSettings.skybox = mat1;
 				name = "DAY";
 				GameObject.Find("sun").light.intensity = 0.0f;
 			}

@@ -174,6 +174,9 @@ namespace UnityEngine {
 			destroyed = true;
 			all.Remove(this);
 			foreach (Component c in components) {
+				if (c is MonoBehaviour) {
+					((MonoBehaviour)c).Send("OnDestroy");
+				}
 				c.destroyed = true;
 			}
 			foreach (Transform child in transform.children.ToArray()) {

@@ -151,12 +151,6 @@ namespace UnityEngine {
 			name = "Material";
 		}
 
-		public Material(Material source) {
-			name = source.name;
-			color = source.color;
-			textures = new Dictionary<string, Texture>(source.textures);
-		}
-
 		public void SetTexture(string propertyName, Texture texture) {
 			textures[propertyName] = texture;
 		}

@@ -51,6 +51,7 @@ public class JobTests : GameTest {
 	public void TheSpinnerTurnsToATappedSliceGoesBackToSpinningAndSpinsToARandomDay() {
 		StartScene(2, 0);
 		player.Wait(2.1f);
+		player.Click("Wheel");
 		player.Click("Slice5");
 		player.Wait(4.5f);
 		Assert.True(Logged("Analytics event: SpinnerChoose TAP 5 -1") && Said(2, "6a-5"));

@@ -31,11 +31,21 @@ public class RuleTests : GameTest {
 		Assert.Equal(1, done);
 	}
 
+	[Fact]
+	public void AReloadedSceneHearsEachEffectOnce() {
+		EngineHost.Clear();
+		nav = ExampleScene.Build();
+		player.Frame(false);
+		player.Click("openclose");
+		Assert.Equal(1, Count("Playing Voiceover/Effects/game-menu-open1"));
+	}
+
 	[Theory]
 	[InlineData("2026-12-04", 0)]
 	[InlineData("2026-12-05", 1)]
 	[InlineData("2026-12-12", 8)]
 	[InlineData("2026-12-13", 0)]
+	[InlineData("2029-12-09", 8)]
 	public void TheDayOfChanukahRunsFromKislev25ForEightDays(string date, int chanukahDay) {
 		info.hebrewDateInfo = new HebrewDateInfo(DateTime.Parse(date));
 		Assert.Equal(chanukahDay, info.getSystemDayOfChanukah());
@@ -90,15 +100,17 @@ public class RuleTests : GameTest {
 		Assert.Equal(14, Book().GetPage());
 	}
 
-	[Fact]
-	public void ADraggedWheelChoosesTheNearestDay() {
+	[Theory]
+	[InlineData(210, 4)]
+	[InlineData(36, 8)]
+	public void ADraggedWheelChoosesTheNearestDay(float end, int day) {
 		StartScene(2, 0);
 		player.Wait(2.1f);
 		Vector3 c = Player.ScreenPoint("Wheel");
-		float a = 60 * Mathf.Deg2Rad, b = 210 * Mathf.Deg2Rad;
+		float a = 60 * Mathf.Deg2Rad, b = end * Mathf.Deg2Rad;
 		player.Drag(c.x + 50 * Mathf.Cos(a), c.y + 50 * Mathf.Sin(a), c.x + 50 * Mathf.Cos(b), c.y + 50 * Mathf.Sin(b));
 		player.Wait(1.2f);
-		Assert.True(Logged("Analytics event: SpinnerChoose DRAG 4 -1") && Said(2, "6a-4"));
+		Assert.True(Logged("Analytics event: SpinnerChoose DRAG " + day + " -1") && Said(2, "6a-" + day));
 	}
 
 	[Fact]
