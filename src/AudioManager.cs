@@ -9,7 +9,7 @@ public class AudioManager : MonoBehaviour {
     {
 	    public string[] clipNames;
     }
-	// Number in the arrayState is the channel number    
+	// Index in audioSources is the channel number    
 	public static int CHANNEL_MAIN = 0;
 	public static int CHANNEL_AUX = 1;
 	public static int CHANNEL_MUSIC = 2;
@@ -176,18 +176,18 @@ public class AudioManager : MonoBehaviour {
 		if(Array.IndexOf(this.foldersNoLanguage, sceneNumber) == -1){
 			switch(this.getTargetLanguageForClip(clipName, sceneNumber, targetLanguage))
 		    {
-			   case 3:
+			   case MainNav.LANGUAGE_ENGLISH_ASHKENAZI:
 			       {
 				       languageFolder = "English-Ashkenazi";
 				       
 				   }
 			       break;
-			   case 1:
+			   case MainNav.LANGUAGE_ENGLISH_SEFARDI:
 			       {
 			           languageFolder = "English-Sephardi";			          
 			       }
 			       break;
-			   case 2:
+			   case MainNav.LANGUAGE_HEBREW:
 			       {
 			           languageFolder = "Hebrew";				       
 			       }
@@ -205,8 +205,8 @@ public class AudioManager : MonoBehaviour {
 	
 	private int getTargetLanguageForClip(string clipName, int sceneNumber, int targetLanguage)
 	{
-		if(targetLanguage == 3 && Array.IndexOf(this.HasAshkenaziScenes[sceneNumber-1].clipNames, clipName) == - 1)
-		   targetLanguage = 1;
+		if(targetLanguage == MainNav.LANGUAGE_ENGLISH_ASHKENAZI && Array.IndexOf(this.HasAshkenaziScenes[sceneNumber-1].clipNames, clipName) == - 1)
+		   targetLanguage = MainNav.LANGUAGE_ENGLISH_SEFARDI;
 		
 		return targetLanguage;
 	}

@@ -110,9 +110,9 @@ public class BookScript : MonoBehaviour
                 case VISIBLE_STATE.Brachot:
                 case VISIBLE_STATE.Songs:
                     {
-                        // Language 3 selects the Ashkenazi book; every other value uses the
+                        // The Ashkenazi language selects the Ashkenazi book; every other language uses the
                         // Sephardi one.
-                        if (MainNav.currentLanguage == 3)
+                        if (MainNav.currentLanguage == MainNav.LANGUAGE_ENGLISH_ASHKENAZI)
                         {
                             ashkenaziGO.SetActive(true);
                             currentBook = ashkenaziGO.GetComponent(typeof(MegaBookBuilder)) as MegaBookBuilder;
@@ -191,8 +191,8 @@ public class BookScript : MonoBehaviour
         if (currentBrachotIndex < brachot.Length)
         {
             float timing;
-            // The Ashkenazi time is used only when it is set and language 3 is active.
-            if (brachot[currentBrachotIndex].ashkenaziTiming >= 0 && MainNav.currentLanguage == 3)
+            // The Ashkenazi time is used only when it is set and Ashkenazi is the language.
+            if (brachot[currentBrachotIndex].ashkenaziTiming >= 0 && MainNav.currentLanguage == MainNav.LANGUAGE_ENGLISH_ASHKENAZI)
             {
                 timing = brachot[currentBrachotIndex].ashkenaziTiming;
             }
@@ -223,15 +223,15 @@ public class BookScript : MonoBehaviour
 		// Narration clip names, indexed by section minus one, because section 0, the index, has no
 		// clip.
 		string[] names = new string[] { "18", "220", "221", "Hanerot-Halalu", "Maoz-tzur", "Sevivon-Sham", "Sevivon-Po" };
-        // Language 2 is narrated with language 1's recordings.
-        if (MainNav.currentLanguage == 2)
+        // Hebrew is narrated with the Sephardi recordings.
+        if (MainNav.currentLanguage == MainNav.LANGUAGE_HEBREW)
         {
-            narrationLanguage = 1;
+            narrationLanguage = MainNav.LANGUAGE_ENGLISH_SEFARDI;
         }
         currentBook.SetPage(pages[targetSection], immediately);
         // In the songs view, song pages show the index button, and the index page shows the audio
         // toggle instead.
-        if (visibleState == VISIBLE_STATE.Songs && targetSection != 0)
+        if (visibleState == VISIBLE_STATE.Songs && targetSection != BookScript.TOC)
         {
             indexButton.SetActive(true);
             audioToggle.SetActive(false);
