@@ -80,7 +80,7 @@ public class MainMenuScript : MonoBehaviour
 		switch (id)
 		{
 			case "parents":
-				AnalyticsHelper.SendScreen("parents");
+				AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_PARENTS);
 				if(Application.isWebPlayer) {
 					Application.ExternalEval("window.open('http://www.maker.example/parents-guide/','_blank')");
 				}
@@ -103,31 +103,31 @@ public class MainMenuScript : MonoBehaviour
 				languageIsOpened = !_languageIsOpened;
 				break;
 			case "language-sefardi":
-				AnalyticsHelper.SendLanguageChange("english-sephardi");
+				AnalyticsHelper.SendLanguageChange(AnalyticsHelper.LANGUAGE_SEPHARDI);
 				MainNav.currentLanguage = LanguageCode.SEFARDI;
 				hasChangedLanguage = true;
 				languageIsOpened = false;
 				break;
 			case "language-ashkenazi":
-				AnalyticsHelper.SendLanguageChange("english-ashkenazi");
+				AnalyticsHelper.SendLanguageChange(AnalyticsHelper.LANGUAGE_ASHKENAZI);
 				MainNav.currentLanguage = LanguageCode.ASHKENAZI;
 				hasChangedLanguage = true;
 				languageIsOpened = false;
 				break;
 			case "language-hebrew":
-				AnalyticsHelper.SendLanguageChange("hebrew");
+				AnalyticsHelper.SendLanguageChange(AnalyticsHelper.LANGUAGE_HEBREW);
 				MainNav.currentLanguage = LanguageCode.HEBREW;
 				hasChangedLanguage = true;
 				languageIsOpened = false;
 				break;
 			case "credits":
-				AnalyticsHelper.SendScreen("credits");
+				AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_CREDITS);
 				if (OnCredits != null) {
 					OnCredits();
 				}
 				break;
 			case "songs":
-				AnalyticsHelper.SendScreen("songbook");
+				AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_SONGBOOK);
 				if (OnSongs != null) {
 					OnSongs();
 				}

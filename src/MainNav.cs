@@ -107,7 +107,7 @@ public class MainNav : MonoBehaviour {
 	}
 	
 	void doStart() {
-		AnalyticsHelper.SendScreen("start");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_START);
 		navInfo.changeLanguageTo(MainNav.currentLanguage);
 		FadeEffect.doFade(midFadeForStart, endFadeForStart, 1f, 1f, FadeEffect.COLORTYPE_WHITE);
 	}

@@ -110,7 +110,7 @@ public class Scene2Nav : BaseSceneNav
 			navInfo.audioManager.PlaySequence(new string[]{"1-e"}, 2);
 		}
 
-		AnalyticsHelper.SendScreen("spinner");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_SPINNER);
 	}
 
 	void showChoices() {
@@ -139,7 +139,7 @@ public class Scene2Nav : BaseSceneNav
 	void doSpin() {
 		int targetDay = UnityEngine.Random.Range(1,9);
 
-		AnalyticsHelper.SendSpinnerChoose("random-button", targetDay);
+		AnalyticsHelper.SendSpinnerChoose(AnalyticsHelper.SPINNERCHOOSE_RANDOM_BUTTON, targetDay);
 
 		navInfo.MainGameObjects.SpinnerSpinIt.SetActive(false);
 		navInfo.currentDayOfChanukah = targetDay;
@@ -171,7 +171,7 @@ public class Scene2Nav : BaseSceneNav
 		navInfo.MainScripts.dreidel.state = DreidelScript.STATE.DROP;
 		mainCamera.tweenToPosition(mainCamera.cameraPositions.Dreidel,null,2.0f);
 
-		AnalyticsHelper.SendScreen("dreidel");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_DREIDEL);
 	}
 
 	void finishedDrop(int targetFace, ColorOption targetColor) {
@@ -217,7 +217,7 @@ public class Scene2Nav : BaseSceneNav
 
 		navInfo.MainAnimators.menorahAnimator.Play("WaitForDrop");
 
-		AnalyticsHelper.SendScreen("candles-place");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_CANDLES_PLACE);
 	}
 
 

@@ -146,7 +146,7 @@ public class Scene3Nav : BaseSceneNav
 	}
 
 	void shamashActivated() {
-		AnalyticsHelper.SendScreen("shamash-activated");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_ACTIVATE_SHAMASH);
 		listeningState = LISTENING_STATE.NONE;
 
 		//show firey shamash
@@ -190,8 +190,8 @@ public class Scene3Nav : BaseSceneNav
 	}
 
 	void expandBook() {
-		AnalyticsHelper.SendScreen("brachot");
-		AnalyticsHelper.SendBrachaOrShamashChoice("bracha");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_BRACHOT);
+		AnalyticsHelper.SendBrachaOrShamashChoice(AnalyticsHelper.BRACHAORSHAMASH_CHOICE_BRACHA);
 		FadeEffect.doFade(prepBook, null, 0.5f, 0.5f, FadeEffect.COLORTYPE_WHITE);
 
 	}
@@ -230,7 +230,7 @@ public class Scene3Nav : BaseSceneNav
 	}
 
 	void startLightingWhileBook() {
-		AnalyticsHelper.SendBrachaOrShamashChoice("shamash");
+		AnalyticsHelper.SendBrachaOrShamashChoice(AnalyticsHelper.BRACHAORSHAMASH_CHOICE_SHAMASH);
 		navInfo.MainScripts.book.visibleState = BookScript.VISIBLE_STATE.None;
 		startLighting();
 	}
@@ -247,7 +247,7 @@ public class Scene3Nav : BaseSceneNav
 
 	void startLighting() {
 
-		AnalyticsHelper.SendScreen("candles-light");
+		AnalyticsHelper.SendScreen(AnalyticsHelper.SCREEN_CANDLES_LIGHT);
 		navInfo.audioManager.PlaySequence(new string[]{AudioEffectNames.MUSIC_HANEIROT}, 14, AudioManager.CHANNEL_MUSIC);
 		navInfo.MainAnimators.menorahAnimator.SetTrigger("MoveOn");
 

@@ -202,7 +202,7 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 	        }
 	    }
 	  spinnerLocation = closest + 1;
-	  AnalyticsHelper.SendSpinnerChoose("DRAG", spinnerLocation);
+	  AnalyticsHelper.SendSpinnerChoose(AnalyticsHelper.SPINNERCHOOSE_DRAG, spinnerLocation);
 	  OnChosen(spinnerLocation);
 	  }else{
 		Ray ray = MainCamera.ScreenPointToRay(Input.mousePosition);
@@ -218,7 +218,7 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 		}
 					
 		if(tappedOnSlice){
-			AnalyticsHelper.SendSpinnerChoose("TAP", spinnerLocation);
+			AnalyticsHelper.SendSpinnerChoose(AnalyticsHelper.SPINNERCHOOSE_TAP, spinnerLocation);
 		    gotoLocation(spinnerLocation, true, 0, 1);
 		}else{
 			MakeTouchable();
