@@ -247,22 +247,22 @@ public class BookScript : MonoBehaviour
         // Page N's flip time is brachot[N-1]; for example, section 2 opens page 8, so entry 7 is
         // awaited next.
         currentBrachotIndex = pages[targetSection] -1;
-        int channel;
-        // The shared toggle state chooses channel value 12 or 14 for the narration.
+        int sceneNumber;
+        // The shared toggle state chooses scene 12's clips, with the voice, or scene 14's, music alone.
         if (AudioButtonScript.toggled)
         {
-            channel = 12;
+            sceneNumber = 12;
         }
         else
         {
-            channel = 14;
+            sceneNumber = 14;
         }
         // Every section except 0 has narration; the index page stops the main channel instead.
         if (targetSection == BookScript.BRACHOT_LEHADLIK || targetSection == BookScript.BRACHOT_SHASA || targetSection == BookScript.BRACHOT_SHECHECHIYANU || targetSection == BookScript.SONGS_HANEIROT || targetSection == BookScript.SONGS_MAOZTZUR || targetSection == BookScript.SONGS_SEVIVON_SHAM || targetSection == BookScript.SONGS_SEVIVON_POH)
         {
             // For example, section 3 plays names[2]; callbackAfter is passed to the audio manager
             // with the clip.
-            navInfo.audioManager.PlaySequence(new string[] {names[targetSection - 1]}, channel, AudioManager.CHANNEL_MAIN, callbackAfter, narrationLanguage);
+            navInfo.audioManager.PlaySequence(new string[] {names[targetSection - 1]}, sceneNumber, AudioManager.CHANNEL_MAIN, callbackAfter, narrationLanguage);
         }
         else
         {

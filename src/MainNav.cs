@@ -276,9 +276,9 @@ public class NavInfo {
 	}
 	
 	public ColorOption[] getNewColorOptions() {
-		ColorOption[] lcol = MainGameObjects.ColorSets[Random.Range(0, MainGameObjects.ColorSets.Length)].colors;
-		ArrayUtils.Shuffle(lcol);
-		return lcol;
+		ColorOption[] colorOptions = MainGameObjects.ColorSets[Random.Range(0, MainGameObjects.ColorSets.Length)].colors;
+		ArrayUtils.Shuffle(colorOptions);
+		return colorOptions;
 	}
 }
 
