@@ -25,7 +25,6 @@ public class FadeEffect  : MonoBehaviour {
 	      if (m_Instance == null) {
 	        m_Instance = new GameObject("AutoFade").AddComponent<FadeEffect>();
 	        useGL = false;
-	        useGL = false;
 	        
 	        // GL.LoadOrtho() is broken in the iPhone-OpenGL-ES-1.1 multiplatform build? Can't see what's wrong...
 			if (!useGL)

@@ -205,11 +205,9 @@ public class Scene2Nav : BaseSceneNav
 		MenorahCandle candleToLight = navInfo.MainScripts.menorahCandles[navInfo.currentCandleToPlace];
 		candleToLight.setMode(MenorahCandle.MODE.GHOST, new Color(navInfo.currentColorToPlace.color.r, navInfo.currentColorToPlace.color.g, navInfo.currentColorToPlace.color.b, 1f));
 
-		UserCandles userCandle;
 		for(int i = 0; i < navInfo.HUDScripts.userCandles.Length; i++) {
 
-			userCandle = navInfo.HUDScripts.userCandles[i];
-			userCandle.initCandle(navInfo, currentColorOptions[i], candleToLight);
+			navInfo.HUDScripts.userCandles[i].initCandle(navInfo, currentColorOptions[i], candleToLight);
 			Debug.Log(i + " " + currentColorOptions[i].id);
 		}
 

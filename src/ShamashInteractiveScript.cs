@@ -116,7 +116,6 @@ public class ShamashInteractiveScript : MonoBehaviour
 	private void detectPlacement()
 	{
 		if (targetCandle != null) {
-			float distance = Vector3.Distance(startDragPosition , transform.position);
 			Vector2 targetOnScreen = thisCamera.WorldToScreenPoint(transform.renderer.bounds.center);
 			ray = targetCamera.ScreenPointToRay(targetOnScreen);
 			RaycastHit hit;

@@ -188,13 +188,10 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
       int closest = 0;
       float closestDistance = float.MaxValue;
       float distance;
-      float rot;
-      float mouseAngle = getMouseAngle();
 	  if(!isTap){
 	    for(int i = 0; i < rots.Length; i++)
 	    {
-	    	rot = rots[i];
-	    	distance = Math.Abs(rot - currentYRotation);
+	    	distance = Math.Abs(rots[i] - currentYRotation);
 	    	distance = Math.Min(distance, 360 - distance);
 	        if(closestDistance > distance){
 	    	    closestDistance = distance;
@@ -207,10 +204,8 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 	  }else{
 		Ray ray = MainCamera.ScreenPointToRay(Input.mousePosition);
 		bool tappedOnSlice = false;
-		SphereCollider currentSphereCollider;
 		for(int i = 0; i < targetSphereColliders.Length; i++){
-			currentSphereCollider = targetSphereColliders[i];
-			if(currentSphereCollider.Raycast(ray, out tapRaycastHit, Mathf.Infinity)){
+			if(targetSphereColliders[i].Raycast(ray, out tapRaycastHit, Mathf.Infinity)){
 				tappedOnSlice = true;
 				spinnerLocation = i + 1;
 				break;
@@ -229,8 +224,7 @@ public class SpinnerInteractiveWheel : MonoBehaviour {
 	private float getMouseAngle()
 	{
 		Vector3 vec = Input.mousePosition - screenPoint;
-        float q = (Mathf.Atan2(vec.y, vec.x) * 180 / Mathf.PI);	
-        return q;	
+        return Mathf.Atan2(vec.y, vec.x) * 180 / Mathf.PI;
 	}
 
 	
