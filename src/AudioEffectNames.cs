@@ -34,7 +34,7 @@ public class AudioEffectNames
     
     public static string MUSIC_START = "background-fun-for-kids";
     public static string MUSIC_HANEIROT = "Hanerot-Halalu-EDIT";
-    public static string MUSIC_SEVIVION = "sevivon-Sham";
+    public static string MUSIC_SEVIVON = "sevivon-Sham";
     public static string MUSIC_CELEBRATE = "sevivon-snunit";
 
 }

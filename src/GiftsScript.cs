@@ -104,7 +104,7 @@ public class GiftsScript : MonoBehaviour
 
 	private void allocatePresentReady()
 	{
-		Vector3 alocatedPosition;
+		Vector3 allocatedPosition;
 		Vector3 allocatedScale;
 
 		float smallBoxFactor = 0.2f;
@@ -116,10 +116,10 @@ public class GiftsScript : MonoBehaviour
 			allocatedScale = new Vector3(smallBoxFactor * targetGiftBox.present.renderer.bounds.size.x / targetGiftBox.present.renderer.bounds.size.y, smallBoxFactor, smallBoxFactor);
 		}
 
-		alocatedPosition = new Vector3(targetGiftBox.gameObject.transform.position.x,
-		                               targetGiftBox.gameObject.transform.position.y + targetGiftBox.present.renderer.bounds.size.y * smallBoxFactor / 2.0f,
-		                               targetGiftBox.gameObject.transform.position.z);
-		targetGiftBox.present.transform.DOMove(alocatedPosition, 1).OnComplete(checkAllFinished);
+		allocatedPosition = new Vector3(targetGiftBox.gameObject.transform.position.x,
+		                                targetGiftBox.gameObject.transform.position.y + targetGiftBox.present.renderer.bounds.size.y * smallBoxFactor / 2.0f,
+		                                targetGiftBox.gameObject.transform.position.z);
+		targetGiftBox.present.transform.DOMove(allocatedPosition, 1).OnComplete(checkAllFinished);
 		targetGiftBox.present.transform.DOScale(allocatedScale, 1.0f).OnComplete(readyForNextTouch);
 
 		if (presentAllocated != null) {

@@ -182,7 +182,7 @@ public class MainNav : MonoBehaviour {
 			navInfo.audioManager.audioSources[AudioManager.CHANNEL_MUSIC].volume = .15f;
 			if(idx == 2) {
 				navInfo.audioManager.PlaySequence(new string[] {
-					AudioEffectNames.MUSIC_SEVIVION 
+					AudioEffectNames.MUSIC_SEVIVON 
 				}, 14, AudioManager.CHANNEL_MUSIC);
 			} else {
 				navInfo.audioManager.StopSequence(AudioManager.CHANNEL_MUSIC);

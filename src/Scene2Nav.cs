@@ -302,15 +302,15 @@ public class Scene2Nav : BaseSceneNav
 
 		if(navInfo.currentCandleToPlace < navInfo.currentDayOfChanukah - 1) {
 			//check if keep going
-			navInfo.audioManager.PlaySequence(new string[]{"8-" + navInfo.currentColorToPlace.id},10,onCorrectPlacementFinsihedSubKeepGoing);
+			navInfo.audioManager.PlaySequence(new string[]{"8-" + navInfo.currentColorToPlace.id},10,onCorrectPlacementFinishedSubKeepGoing);
 			navInfo.currentCandleToPlace++;
 
 		} else {
-			navInfo.audioManager.PlaySequence(new string[]{"8-" + navInfo.currentColorToPlace.id},10,onCorrectPlacementFinsihedSubAllFinished);
+			navInfo.audioManager.PlaySequence(new string[]{"8-" + navInfo.currentColorToPlace.id},10,onCorrectPlacementFinishedSubAllFinished);
 		}
 	}
 
-	void onCorrectPlacementFinsihedSubKeepGoing() {
+	void onCorrectPlacementFinishedSubKeepGoing() {
 		int targetAnimIDX = UnityEngine.Random.Range(1,3);
 		navInfo.MainAnimators.menorahAnimator.Play("PlaceCandle");
 		navInfo.MainAnimators.menorahAnimator.SetInteger("OptionIDX1", targetAnimIDX);
@@ -331,7 +331,7 @@ public class Scene2Nav : BaseSceneNav
 		navInfo.MainGameObjects.Hazers[0].SetActive(true);
 	}
 
-	void onCorrectPlacementFinsihedSubAllFinished() {
+	void onCorrectPlacementFinishedSubAllFinished() {
 		navInfo.MainAnimators.menorahAnimator.Play("PlaceCandle");
 		navInfo.MainAnimators.menorahAnimator.SetInteger("OptionIDX1", navInfo.currentDayOfChanukah);
 		navInfo.MainAnimators.menorahAnimator.SetTrigger("IsComplete");
