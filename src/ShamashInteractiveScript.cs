@@ -29,7 +29,6 @@ public class ShamashInteractiveScript : MonoBehaviour
 	public static event System.Action OnWrongPlacement;
 
 	private CapsuleCollider thisCollider;
-	private	Vector3 startDragPosition;
 	private Ray ray;
 
 	void Awake()
@@ -99,7 +98,6 @@ public class ShamashInteractiveScript : MonoBehaviour
 
 	private void touchStarted()
 	{
-		startDragPosition = transform.position;
 		offset = transform.position - mousePositionOnScreen;
 	}
 
